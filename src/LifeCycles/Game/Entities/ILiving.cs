@@ -1,0 +1,7 @@
+using LITScore.EventArg;
+
+namespace LifeCycles.Game.Entities {
+	public interface ILiving {
+		void OnTick();
+	}
+}
