@@ -5,7 +5,6 @@ using LifeCycles.Game;
 using LifeCycles.Game.Entities;
 using LifeCycles.UI;
 using LITScore;
-using LITScore.Consoles;
 using LITSDLL_GRAPHIC_D3D;
 using LITSgraphic;
 using LITSgraphic.UI;
@@ -258,9 +257,13 @@ namespace LifeCycles.Tests
         [Fact]
         public void TestPanelShownByConfigStaysShownAndItsCheckBoxDisablesTheOthers ()
         {
-            CVars.Set ("TEST", "true");
+            string config = Path.GetTempFileName ();
+            File.WriteAllText (config, "TEST true\n");
+            Config.Load (config);
             Program.CreateUI (m_Form);
-            CVars.Set ("TEST", "false");
+            File.WriteAllText (config, "TEST false\n");
+            Config.Load (config);
+            File.Delete (config);
             FoldablePanelControl test = Find<FoldablePanelControl> ("[Test]");
             Assert.True (test.Visible);
 
