@@ -15,7 +15,6 @@ namespace LITSgraphic.UI
 
         public ButtonControl (UIControl parent) : base (parent)
         {
-            SetSize (75, 23);
         }
 
         /// <summary>
