@@ -56,10 +56,10 @@ namespace LifeCycles.Game {
 						float fx, fy;
 						if (adx > ady) {
 							fx = dx < 0 ? -1 : 1;
-							fy = ((float)dy) / dx;
+							fy = ((float)dy) / adx;
 						} else {
 							fy = dy < 0 ? -1 : 1;
-							fx = ((float)dx) / dy;
+							fx = ((float)dx) / ady;
 						}
 						float cfx = cx;
 						float cfy = cy;

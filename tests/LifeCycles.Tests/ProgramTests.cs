@@ -1,6 +1,9 @@
+using System.Collections;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using LifeCycles.Game;
 using LifeCycles.Game.Entities;
 using LifeCycles.UI;
@@ -183,7 +186,7 @@ namespace LifeCycles.Tests
         }
 
         [Fact]
-        public void LoadingAMissingFileShowsAnErrorAndKeepsTheWorld ()
+        public void LoadingAMissingFileOrOneOfOtherTypesFailsAndKeepsTheWorld ()
         {
             World world = Program.World;
 
@@ -194,6 +197,16 @@ namespace LifeCycles.Tests
 
             Assert.NotNull (Find<LabelControl> (Dialog ("Error"), "File does not exist!"));
             Assert.Same (world, Program.World);
+
+            string file = Path.GetTempFileName ();
+            using (FileStream s = File.Create (file))
+            {
+                new BinaryFormatter ().Serialize (s, new ArrayList ());
+            }
+            dialog.Controls[0].Text = file;
+            Assert.Throws<SerializationException> (() => Click (Find<ButtonControl> (dialog, "Load")));
+            Assert.Same (world, Program.World);
+            File.Delete (file);
         }
 
         [Theory]

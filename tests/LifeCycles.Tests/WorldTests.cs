@@ -88,6 +88,14 @@ namespace LifeCycles.Tests
             Assert.False (e.CanMoveTo (0, 3));
             Assert.False (e.MoveTo (0, 4));
             Assert.Same (e, world[0, 2]);
+
+            // Long moves against an axis walk the cells toward the target.
+            World open = new World (30, 30);
+            Entity far = new Solid (open);
+            open[20, 20] = far;
+            Assert.True (far.MoveTo (15, 22));
+            Assert.True (far.MoveTo (17, 17));
+            Assert.Same (far, open[17, 17]);
         }
 
         [Fact]
@@ -98,6 +106,21 @@ namespace LifeCycles.Tests
             world[1, 0].OnTick ();
 
             Assert.Equal ("#C.", Row (world, 0));
+        }
+
+        [Fact]
+        public void WaterBlockedBelowSpreadsSidewaysAndIsPushedTheWayItWent ()
+        {
+            World world = Make ("....W", "#####");
+            Water water = (Water) world[4, 0];
+
+            for (int i = 0; i < 100 && water.X == 4; i++)
+            {
+                water.MoveTo (4, 1);
+            }
+
+            Assert.True (water.X < 4);
+            Assert.Equal (-0.3f, water.Force.X);
         }
 
         [Fact]

@@ -229,6 +229,7 @@ between the normal and a small mode of this window.");
         {
             FileStream s = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read);
             BinaryFormatter f = new BinaryFormatter();
+            f.Binder = new WorldBinder();
 
             m_World = (World)f.Deserialize(s);
             Settings.Current = (Settings)f.Deserialize(s);

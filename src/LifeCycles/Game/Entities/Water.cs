@@ -108,7 +108,7 @@ namespace LifeCycles.Game.Entities {
 					int tx = Utils.Clip(X + dx, 0, this.World.Width - 1);
 					int ty = Utils.Clip(Y - Utils.Random.Next(0, 1), 0, this.World.Height - 1);
 					if (base.MoveTo(tx, ty)) {
-						Force.X = force > 0 ? 0.3f : -0.3f;
+						Force.X = dx > 0 ? 0.3f : -0.3f;
 						Velocity.X += dx * 2;
 						Velocity.Y -= dx * 2;
 					}
