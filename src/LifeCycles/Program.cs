@@ -337,55 +337,55 @@ between the normal and a small mode of this window.");
             cSave.PlaceTR(cLoad, 10, 0);
             cSave.OnClick += delegate (object sender, EventArgs args)
             {
-                PanelControl loadPanel = new PanelControl(null);
-                loadPanel.SetSize(330, 44);
+                PanelControl savePanel = new PanelControl(null);
+                savePanel.SetSize(330, 44);
 
-                LabelControl loadLabel = new LabelControl(loadPanel);
-                loadLabel.SetLocation(10, 8);
-                loadLabel.Text = "File: ";
+                LabelControl saveLabel = new LabelControl(savePanel);
+                saveLabel.SetLocation(10, 8);
+                saveLabel.Text = "File: ";
 
-                TextBoxControl loadFile = new TextBoxControl(loadPanel);
-                loadFile.PlaceTR(loadLabel, 10, -2);
-                loadFile.Text = "";
-                loadFile.Enabled = false;
-                loadFile.SetSize(130, loadFile.Height);
+                TextBoxControl saveFile = new TextBoxControl(savePanel);
+                saveFile.PlaceTR(saveLabel, 10, -2);
+                saveFile.Text = "";
+                saveFile.Enabled = false;
+                saveFile.SetSize(130, saveFile.Height);
 
-                ButtonControl loadBrowse = new ButtonControl(loadPanel);
-                loadBrowse.Text = "Browse";
-                loadBrowse.ResizeToLabel();
-                loadBrowse.PlaceTR(loadFile, 10, -2);
-                loadBrowse.OnClick += delegate (object browseSender, EventArgs browseArgs)
+                ButtonControl saveBrowse = new ButtonControl(savePanel);
+                saveBrowse.Text = "Browse";
+                saveBrowse.ResizeToLabel();
+                saveBrowse.PlaceTR(saveFile, 10, -2);
+                saveBrowse.OnClick += delegate (object browseSender, EventArgs browseArgs)
                 {
                     SaveFileDialog dialog = new SaveFileDialog();
                     dialog.InitialDirectory = Path.GetDirectoryName(Application.ExecutablePath);
                     dialog.Filter = "LC Worlds (*.lcw)|*.lcw";
                     if (dialog.ShowDialog(form) == DialogResult.OK)
                     {
-                        loadFile.Text = Path.GetFileName(dialog.FileName);
-                        loadPanel.Text = dialog.FileName;
+                        saveFile.Text = Path.GetFileName(dialog.FileName);
+                        savePanel.Text = dialog.FileName;
                     }
                 };
 
                 FormControl dialogForm = null;
-                ButtonControl loadOK = new ButtonControl(loadPanel);
-                loadOK.Text = "Save";
-                loadOK.ResizeToLabel();
-                loadOK.PlaceTR(loadBrowse, 10, 0);
-                loadOK.OnClick += delegate (object okSender, EventArgs okArgs)
+                ButtonControl saveOK = new ButtonControl(savePanel);
+                saveOK.Text = "Save";
+                saveOK.ResizeToLabel();
+                saveOK.PlaceTR(saveBrowse, 10, 0);
+                saveOK.OnClick += delegate (object okSender, EventArgs okArgs)
                 {
-                    if (string.IsNullOrEmpty(loadPanel.Text))
+                    if (string.IsNullOrEmpty(savePanel.Text))
                     {
                         FormControl.ShowDialog("Error", "Please specify a file name!");
                         return;
                     }
 
-                    SaveWorld(loadPanel.Text);
+                    SaveWorld(savePanel.Text);
                     dialogForm.Visible = false;
                     FormControl.ShowDialog("Sucess", "World has been saved!");
                 };
 
-                loadPanel.ResizeToMinimum();
-                dialogForm = FormControl.ShowDialog("Save World", loadPanel);
+                savePanel.ResizeToMinimum();
+                dialogForm = FormControl.ShowDialog("Save World", savePanel);
             };
 
             ButtonControl cAbout = new ButtonControl(cContainer);
@@ -770,47 +770,47 @@ use of the LITS Engine (Currently © Rowan Alder, Quill Harrow).
             LabelControl slabel4 = new LabelControl(fSettings.Panel);
             slabel4.Text = "Spawn:";
             slabel4.PlaceBL(slabel3, 0, 5);
-            SliderControl slr4 = new SliderControl(fSettings.Panel);
-            slr4.SetSize(150, slabel4.Height - 2);
-            slr4.SetLocation(fSettings.Width - slr4.Width - 10, slabel4.RelY + 1);
-            slr4.MinValue = 0;
-            slr4.MaxValue = 1000;
-            slr4.DisplayFormat = "{value}{%.}";
-            slr4.OnValueChanged += delegate (object sender, EventArgs args)
+            SliderControl sl4 = new SliderControl(fSettings.Panel);
+            sl4.SetSize(150, slabel4.Height - 2);
+            sl4.SetLocation(fSettings.Width - sl4.Width - 10, slabel4.RelY + 1);
+            sl4.MinValue = 0;
+            sl4.MaxValue = 1000;
+            sl4.DisplayFormat = "{value}{%.}";
+            sl4.OnValueChanged += delegate (object sender, EventArgs args)
             {
-                Settings.Current.SpawnChance = slr4.Value;
+                Settings.Current.SpawnChance = sl4.Value;
             };
-            slr4.Value = (int)(Settings.Current.SpawnChance);
+            sl4.Value = (int)(Settings.Current.SpawnChance);
 
             LabelControl slabel5 = new LabelControl(fSettings.Panel);
             slabel5.Text = "Growth:";
             slabel5.PlaceBL(slabel4, 0, 5);
-            SliderControl slr5 = new SliderControl(fSettings.Panel);
-            slr5.SetSize(150, slabel5.Height - 2);
-            slr5.SetLocation(fSettings.Width - slr5.Width - 10, slabel5.RelY + 1);
-            slr5.MinValue = 0;
-            slr5.MaxValue = 100;
-            slr5.DisplayFormat = "{value}%";
-            slr5.OnValueChanged += delegate (object sender, EventArgs args)
+            SliderControl sl5 = new SliderControl(fSettings.Panel);
+            sl5.SetSize(150, slabel5.Height - 2);
+            sl5.SetLocation(fSettings.Width - sl5.Width - 10, slabel5.RelY + 1);
+            sl5.MinValue = 0;
+            sl5.MaxValue = 100;
+            sl5.DisplayFormat = "{value}%";
+            sl5.OnValueChanged += delegate (object sender, EventArgs args)
             {
-                Settings.Current.GrowthChance = slr5.Value;
+                Settings.Current.GrowthChance = sl5.Value;
             };
-            slr5.Value = (int)(Settings.Current.GrowthChance);
+            sl5.Value = (int)(Settings.Current.GrowthChance);
 
             LabelControl slabel6 = new LabelControl(fSettings.Panel);
             slabel6.Text = "Burn:";
             slabel6.PlaceBL(slabel5, 0, 5);
-            SliderControl slr6 = new SliderControl(fSettings.Panel);
-            slr6.SetSize(150, slabel6.Height - 2);
-            slr6.SetLocation(fSettings.Width - slr6.Width - 10, slabel6.RelY + 1);
-            slr6.MinValue = 0;
-            slr6.MaxValue = 100;
-            slr6.DisplayFormat = "{value}%";
-            slr6.OnValueChanged += delegate (object sender, EventArgs args)
+            SliderControl sl6 = new SliderControl(fSettings.Panel);
+            sl6.SetSize(150, slabel6.Height - 2);
+            sl6.SetLocation(fSettings.Width - sl6.Width - 10, slabel6.RelY + 1);
+            sl6.MinValue = 0;
+            sl6.MaxValue = 100;
+            sl6.DisplayFormat = "{value}%";
+            sl6.OnValueChanged += delegate (object sender, EventArgs args)
             {
-                Settings.Current.BurnChance = slr6.Value;
+                Settings.Current.BurnChance = sl6.Value;
             };
-            slr6.Value = (int)(Settings.Current.BurnChance);
+            sl6.Value = (int)(Settings.Current.BurnChance);
 
             fSettings.Panel.ResizeToMinimum(-1, 6);
 
