@@ -581,8 +581,7 @@ use of the LITS Engine (Currently © Rowan Alder, Quill Harrow).
 
             fTest.Panel.ResizeToMinimum(-1, 6);
 
-            FoldablePanelControl brushPanel = new FoldablePanelControl(align);
-            FoldablePanelControl fBrush = brushPanel;
+            FoldablePanelControl fBrush = new FoldablePanelControl(align);
             fBrush.OnExpandChange += f;
             fBrush.Text = "Brush";
             fBrush.SetSize(align.Width, 130);
@@ -879,7 +878,7 @@ use of the LITS Engine (Currently © Rowan Alder, Quill Harrow).
 
             fSys.Panel.ResizeToMinimum(-1, 6);
 
-            f(brushPanel, EventArgs.Empty);
+            f(fBrush, EventArgs.Empty);
 
             UserInterface.Init(form);
         }
