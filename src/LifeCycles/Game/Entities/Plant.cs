@@ -26,13 +26,13 @@ namespace LifeCycles.Game.Entities
 
         public Plant (World w, Color bse) : this (w)
         {
-            this.m_UsedColor = Color.FromArgb ((m_UsedColor.R + bse.R + bse.R) / 3, (int) (this.m_UsedColor.G), (m_UsedColor.B + bse.B + bse.B) / 3);
+            this.m_UsedColor = Color.FromArgb ((m_UsedColor.R + bse.R + bse.R) / 3, this.m_UsedColor.G, (m_UsedColor.B + bse.B + bse.B) / 3);
         }
 
         public override void OnTick ()
         {
             if (m_UsedColor.G > m_GreenEnd)
-                m_UsedColor = Color.FromArgb ((int) m_UsedColor.R, Math.Max (0, m_UsedColor.G - 3), (int) m_UsedColor.B);
+                m_UsedColor = Color.FromArgb (m_UsedColor.R, Math.Max (0, m_UsedColor.G - 3), m_UsedColor.B);
 
             if (Utils.Chance (Settings.Current.GrowthChance)) {
                 int cnt = 0;
