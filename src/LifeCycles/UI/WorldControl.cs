@@ -166,7 +166,7 @@ namespace LifeCycles.UI
             x = x * m_RenderSource.Width / Width;
             y = y * m_RenderSource.Height / Height;
 
-            var type = m_RenderSource.CreateEntity (this.BrushType);
+            var brush = m_RenderSource.CreateEntity (this.BrushType);
 
             int intBsize = (int) Math.Round (this.BrushSize);
             lock (m_RenderSource.Objects) {
@@ -183,9 +183,9 @@ namespace LifeCycles.UI
 
                         var pos = this.m_RenderSource[i, j];
 
-                        if (type is ILiving && pos != null && !(pos is ILiving)) continue;
+                        if (brush is ILiving && pos != null && !(pos is ILiving)) continue;
 
-                        m_RenderSource[i, j] = type?.Instance ();
+                        m_RenderSource[i, j] = brush?.Instance ();
                     }
                 }
             }
